@@ -1,0 +1,55 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class BG056 : QuizBG
+{
+	private bool m_ok;
+	private float m_timer;
+	public GameObject[] m_img;
+	private QuizSelectData m_qsData;
+	public override void StartDraw()
+	{
+		base.StartDraw();
+
+		if(m_qsData==null){
+			m_qsData = new QuizSelectData(m_img);
+		}
+		m_qsData.Reset();
+	}
+	public new void Update()
+	{
+		base.Update();
+
+		if(m_ok){
+			m_timer+=Time.deltaTime;
+			if(m_timer>=1.0f){
+				if(GlobalData.IsFlag(GlobalData.FLAG_ID.FLAG_ID_CLEAR)){
+					GlobalData.SetFlag(GlobalData.FLAG_ID.FLAG_ID_BG056_CLEAR2);
+				}else{
+					GlobalData.SetFlag(GlobalData.FLAG_ID.FLAG_ID_BG056_CLEAR);
+				}
+				m_scene.ChangeBG(55);
+				m_ok=false;
+			}
+		}
+	}
+    public void OnClick(int no)
+	{
+		m_scene.CursorSePlay();
+		m_qsData.OnClick(no);
+		if(GlobalData.IsFlag(GlobalData.FLAG_ID.FLAG_ID_CLEAR)){
+			if(m_qsData.m_num[0]==2 && m_qsData.m_num[1]==3 && m_qsData.m_num[2]==1 && m_qsData.m_num[3]==0){
+				m_ok = true;
+			}
+		}else{
+			if(m_qsData.m_num[0]==2 && m_qsData.m_num[1]==1 && m_qsData.m_num[2]==0 && m_qsData.m_num[3]==3){
+				m_ok = true;
+			}
+		}
+		if(m_ok){
+			m_scene.ClearSePlay();
+			m_timer = 0;
+			m_scene.ClickNG(true);
+		}
+	}
+}
