@@ -97,6 +97,28 @@ public class RenterixScript : MonoBehaviour
         ADV_FUNCTION_RETURN_CONTINUE = -2
     }
 
+    // ParentScene が登録する関数の番号 (19, 21-26 は GameMainScene が使う)
+    public enum ADV_FUNC
+    {
+        ADV_FUNC_CHARA_ORDER = 1,
+        ADV_FUNC_START_CHARA_ANIM = 2,
+        ADV_FUNC_CHARA_ANIM = 3,
+        ADV_FUNC_CHANGE_SCENE = 4,
+        ADV_FUNC_START_BGM = 5,
+        ADV_FUNC_STOP_BGM = 6,
+        ADV_FUNC_START_SE = 7,
+        ADV_FUNC_CHECK_LANGUAGE_JP = 8,
+        ADV_FUNC_CHECK_GOOGLE = 9,
+        ADV_FUNC_PLEASE_REVIEW = 10,
+    }
+
+    // 関数の戻り値 (0 以上はジャンプ先)
+    public enum ADV_FUNC_RESULT
+    {
+        ADV_FUNC_RESULT_NONE = -1,      // 待つ (次のフレームで再実行)
+        ADV_FUNC_RESULT_END_FUNC = -2,  // 次へ進む
+    }
+
 
     class ADV_DATA_CLASS
     {
@@ -316,7 +338,7 @@ public class RenterixScript : MonoBehaviour
         return null;
     }
 
-    public void ChangeCharaOrder(int id, int pos)
+    public void ChangeCharaOrder(int id, int pos = -1)
     {
         GetCharaData(id).MovePos(pos);
     }

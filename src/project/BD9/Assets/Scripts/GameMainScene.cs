@@ -180,6 +180,8 @@ public class GameMainScene : ParentScene
     /// アイテム一覧
     /// </summary>
 	public enum ITEM_ID {
+		ITEM_ID_NON = 0,
+		ITEM_ID_NONE = 0,
 		ITEM_ID_KEY1 = 1,
 		ITEM_ID_KEY2,
 		ITEM_ID_KEY3,

@@ -1,0 +1,47 @@
+using UnityEngine;
+
+//////////////////////////////////////////////////
+//自社バナー (MyBannerCanvas の下のパネルを出す)
+//////////////////////////////////////////////////
+public class MyBanner : MonoBehaviour
+{
+	//バナーのパネル (シーンには非表示で置く)
+	public RectTransform m_panel;
+
+	bool m_stop = true;
+	bool m_success = false;
+
+	//画面サイズに合わせて画面の下に置く
+	public void InitPos(int width, int height)
+	{
+		Vector2 size = m_panel.sizeDelta;
+		size.x = width;
+		m_panel.sizeDelta = size;
+		m_panel.localPosition = new Vector3(0.0f, (size.y - height) / 2.0f, 0.0f);
+	}
+
+	//表示開始 (id はアプリの ID)
+	public void BannerStart(string id)
+	{
+		m_stop = false;
+		m_success = true;
+		m_panel.gameObject.SetActive(true);
+	}
+
+	public void BannerStop()
+	{
+		m_stop = true;
+		m_panel.gameObject.SetActive(false);
+	}
+
+	public bool IsStop()
+	{
+		return m_stop;
+	}
+
+	//表示できたか
+	public bool IsSuccess()
+	{
+		return m_success;
+	}
+}

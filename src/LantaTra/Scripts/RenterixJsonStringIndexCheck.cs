@@ -1,0 +1,4 @@
+//////////////////////////////////////////////////
+//文字列読み込み時の行チェック (true を返した行は読み込まない)
+//////////////////////////////////////////////////
+public delegate bool RenterixJsonStringIndexCheck(string[] ids, string[] langSource, int index);

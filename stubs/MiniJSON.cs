@@ -1,0 +1,41 @@
+// Stand-in for MiniJSON (MiniJSON.Json): Deserialize gives Dictionary<string,object> / List<object> / long / double /
+// string / bool / null, the parsing itself is System.Text.Json's. Invalid text gives null, as MiniJSON does.
+using System.Collections.Generic;
+using System.Text.Json;
+
+namespace MiniJSON
+{
+    public static class Json
+    {
+        public static object Deserialize(string json)
+        {
+            if (json == null) return null;
+            try
+            {
+                using var doc = JsonDocument.Parse(json);
+                return Convert(doc.RootElement);
+            }
+            catch (JsonException) { return null; }
+        }
+
+        static object Convert(JsonElement e)
+        {
+            switch (e.ValueKind)
+            {
+                case JsonValueKind.Object:
+                    var d = new Dictionary<string, object>();
+                    foreach (var p in e.EnumerateObject()) d[p.Name] = Convert(p.Value);
+                    return d;
+                case JsonValueKind.Array:
+                    var l = new List<object>();
+                    foreach (var i in e.EnumerateArray()) l.Add(Convert(i));
+                    return l;
+                case JsonValueKind.String: return e.GetString();
+                case JsonValueKind.Number: return e.TryGetInt64(out long n) ? (object)n : e.GetDouble();
+                case JsonValueKind.True: return true;
+                case JsonValueKind.False: return false;
+                default: return null;
+            }
+        }
+    }
+}
