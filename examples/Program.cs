@@ -16,6 +16,8 @@ namespace Escape10A.Example
 
 		static string s_scene = "";
 		static string s_window = "";
+		static int s_view;
+		static string s_info = "";
 
 		public static void RegisterAll()
 		{
@@ -29,6 +31,8 @@ namespace Escape10A.Example
 			Host.Reset();
 			s_scene = "";
 			s_window = "";
+			s_view = 0;
+			s_info = "";
 			RegisterAll();
 		}
 
@@ -106,6 +110,38 @@ namespace Escape10A.Example
 					Console.WriteLine("[window] " + text.Replace("\n", " "));
 				}
 			}
+			WatchGame();
+		}
+
+		static void Tap(Action tap)
+		{
+			tap();
+			Frames(1);
+		}
+
+		/// <summary>In the game scene: the view shown and the info text.</summary>
+		static void WatchGame()
+		{
+			GameObject root = GameObject.Find("GameMainScene");
+			GameMainScene game = root != null ? root.GetComponent<GameMainScene>() : null;
+			int view = game != null ? game.m_quiz.GetBgNo() : 0;
+			if (view != s_view)
+			{
+				s_view = view;
+				if (view != 0)
+				{
+					Console.WriteLine("[view] BG" + view.ToString("000"));
+				}
+			}
+			string info = game != null ? game.m_infoText.text : "";
+			if (info != s_info)
+			{
+				s_info = info;
+				if (info != "")
+				{
+					Console.WriteLine("[info] " + info);
+				}
+			}
 		}
 
 		static void Print(string label, string text)
@@ -134,7 +170,34 @@ namespace Escape10A.Example
 			Print("SoundText", TextOf("SoundText"));
 			credit.OnLinkClick(0);
 			credit.OnBackClick();
-			WaitScene<TitleScene>("TitleScene");
+			title = WaitScene<TitleScene>("TitleScene");
+
+			// the game: a first start plays the opening script (each line read, then a tap), then the how-to-play page
+			title.OnStartClick();
+			RunUntil(() => CurrentScene() == "GameMainScene");
+			GameMainScene game = GameObject.Find("GameMainScene").GetComponent<GameMainScene>();
+			ScriptPlayer.Play(game.m_script);
+			RunUntil(() => game.m_menu.m_infoBG.activeSelf);
+			Print("info", game.m_menu.m_infoText.text);
+
+			// a walk: the TV, then the box's code lock, solved, and what the box holds (a frame after each tap)
+			game.m_menu.OnInfoCloseClick();
+			RunUntil(game.IsBWOIEnd);
+			Tap(() => ((BG002)game.m_quiz.GetBG()).OnClick(2));	// the TV
+			Tap(() => ((BG005)game.m_quiz.GetBG()).OnClick());
+			Tap(game.OnBackButtonClick);
+			Tap(() => ((BG002)game.m_quiz.GetBG()).OnClick(4));	// the box
+			Tap(() => ((BG003)game.m_quiz.GetBG()).OnClick());		// locked: to its code lock
+			BG004 code = (BG004)game.m_quiz.GetBG();
+			foreach (int slot in new[] { 1, 1, 1, 2, 2, 2, 2, 2, 3, 3, 3 })
+			{
+				Tap(() => code.OnClick(slot));
+			}
+			Print("code", "0 3 5 3");
+			RunUntil(() => game.m_quiz.GetBgNo() == 3);
+			Frames(2);	// the box opens
+			Tap(() => ((BG003)game.m_quiz.GetBG()).OnClick());		// take what is inside
+			Frames(60);
 		}
 	}
 }

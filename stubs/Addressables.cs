@@ -8,13 +8,13 @@ using UnityEngine.ResourceManagement.AsyncOperations;
 
 namespace UnityEngine.ResourceManagement.AsyncOperations
 {
-    public enum AsyncOperationStatus { None, Succeeded, Failed }
+    internal enum AsyncOperationStatus { None, Succeeded, Failed }
 
     public class AsyncOperationHandle<TObject>
     {
         readonly List<Action<AsyncOperationHandle<TObject>>> m_callbacks = new List<Action<AsyncOperationHandle<TObject>>>();
         public TObject Result { get; private set; }
-        public AsyncOperationStatus Status { get; private set; }
+        internal AsyncOperationStatus Status { get; private set; }
         bool IsDone => Status != AsyncOperationStatus.None;
 
         public event Action<AsyncOperationHandle<TObject>> Completed

@@ -131,6 +131,18 @@ namespace UnityEngine
             return default;
         }
         public Component GetComponent(Type type) => m_components.Find(type.IsInstanceOfType);
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        {
+            var l = new List<T>();
+            Collect(this, l, includeInactive);
+            return l.ToArray();
+        }
+        static void Collect<T>(GameObject g, List<T> l, bool all)
+        {
+            if (!all && !g.activeInHierarchy) return;
+            foreach (var c in g.m_components) if (c is T t) l.Add(t);
+            foreach (var ch in g.transform.m_children) Collect(ch.gameObject, l, all);
+        }
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type)
@@ -208,7 +220,7 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine);
     }
 
-    public class Transform : Component
+    public class Transform : Component, IEnumerable
     {
         [NonSerialized] internal Transform m_parent;
         [NonSerialized] internal readonly List<Transform> m_children = new List<Transform>();
@@ -224,6 +236,7 @@ namespace UnityEngine
         public Transform root => m_parent == null ? this : m_parent.root;
         public int childCount => m_children.Count;
         public Transform GetChild(int index) => m_children[index];
+        public IEnumerator GetEnumerator() => m_children.ToArray().GetEnumerator();
 
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)

@@ -27,6 +27,9 @@ namespace Escape10A.Tests
 		static int Shown(GameObject slot) =>
 			Enumerable.Range(0, slot.transform.childCount).Single(i => slot.transform.GetChild(i).gameObject.activeSelf);
 
+		static Button[] Buttons(GameObject group) =>
+			Enumerable.Range(0, group.transform.childCount).Select(i => group.transform.GetChild(i).GetComponent<Button>()).ToArray();
+
 		[Fact]
 		public void MainViewsGoRoundSubViewsGoBackAndHintViewsShowTheirHint()
 		{
@@ -63,8 +66,8 @@ namespace Escape10A.Tests
 			Assert.True(game.m_warpBG.activeSelf);
 			Assert.Equal(new[] { true, true, false }, game.m_warpButtonGroup.Select(g => g.activeSelf));
 			Assert.Equal(680f, game.m_warpContent.sizeDelta.y);
-			Assert.All(game.m_warpButtonGroup[0].GetComponentsInChildren<Button>(), b => Assert.True(b.interactable));
-			Assert.All(game.m_warpButtonGroup[1].GetComponentsInChildren<Button>(), b => Assert.False(b.interactable));
+			Assert.All(Buttons(game.m_warpButtonGroup[0]), b => Assert.True(b.interactable));
+			Assert.All(Buttons(game.m_warpButtonGroup[1]), b => Assert.False(b.interactable));
 
 			game.OnWarp(21);
 			Assert.Equal(21, game.m_quiz.GetBgNo());

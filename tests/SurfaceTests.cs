@@ -143,8 +143,9 @@ namespace Escape10A.Tests
 		static string Shown(RenterixNumberImage number)
 		{
 			List<string> shown = new List<string>();
-			foreach (Transform t in number.transform)
+			for (int i = 0; i < number.transform.childCount; i++)
 			{
+				Transform t = number.transform.GetChild(i);
 				if (t.gameObject.activeSelf)
 				{
 					shown.Insert(0, t.GetComponent<Image>().sprite.name + "@" + t.localPosition.x);
