@@ -20,8 +20,8 @@ namespace Escape10A.Tests
 			Assert.True(GlobalData.GetSE());
 			Assert.False(GlobalData.IsFlag(GlobalData.FLAG_ID.FLAG_ID_SCRIPT_001));
 			Assert.Equal(1, QualitySettings.vSyncCount);
-			Assert.Equal((int)ParentScene.BGM_NO.BGM_TITLE, TestHost.Main().GetBgmNo());
-			Assert.True(TestHost.Main().SEPlay((int)GLOBAL_SE_DEFINE.GLOBAL_SE_OK_NO));
+			Assert.Equal((int)ParentScene.BGM_NO.BGM_TITLE, TestHost.MainScene().GetBgmNo());
+			Assert.True(TestHost.MainScene().SEPlay((int)GLOBAL_SE_DEFINE.GLOBAL_SE_OK_NO));
 		}
 
 		[Fact]
@@ -61,8 +61,8 @@ namespace Escape10A.Tests
 			Assert.Equal("はじめる", Program.TextOf("StartText"));
 			Assert.True(GlobalData.IsFlag(GlobalData.FLAG_ID.FLAG_ID_BG003_ITEM));
 			Assert.Equal(3, QualitySettings.vSyncCount);
-			Assert.Equal(0f, TestHost.Main().m_bgmSource.volume);
-			Assert.False(TestHost.Main().SEPlay((int)GLOBAL_SE_DEFINE.GLOBAL_SE_OK_NO));
+			Assert.Equal(0f, TestHost.MainScene().m_bgmSource.volume);
+			Assert.False(TestHost.MainScene().SEPlay((int)GLOBAL_SE_DEFINE.GLOBAL_SE_OK_NO));
 		}
 
 		[Fact]

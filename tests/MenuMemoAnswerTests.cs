@@ -27,8 +27,8 @@ namespace Escape10A.Tests
 			Program.Frames(2);
 
 			// applied at once
-			Assert.Equal(0f, TestHost.Main().m_bgmSource.volume);
-			Assert.False(TestHost.Main().SEPlay((int)GLOBAL_SE_DEFINE.GLOBAL_SE_OK_NO));
+			Assert.Equal(0f, TestHost.MainScene().m_bgmSource.volume);
+			Assert.False(TestHost.MainScene().SEPlay((int)GLOBAL_SE_DEFINE.GLOBAL_SE_OK_NO));
 			Assert.Equal(2, QualitySettings.vSyncCount);
 			Assert.True(GlobalData.IsScriptSkip());
 			Assert.Equal("はい", GlobalData.GetStringData("ST_YES"));
@@ -49,8 +49,8 @@ namespace Escape10A.Tests
 
 			// a new boot applies them
 			TestHost.ToTitle(save);
-			Assert.Equal(0f, TestHost.Main().m_bgmSource.volume);
-			Assert.False(TestHost.Main().SEPlay((int)GLOBAL_SE_DEFINE.GLOBAL_SE_OK_NO));
+			Assert.Equal(0f, TestHost.MainScene().m_bgmSource.volume);
+			Assert.False(TestHost.MainScene().SEPlay((int)GLOBAL_SE_DEFINE.GLOBAL_SE_OK_NO));
 			Assert.Equal(2, QualitySettings.vSyncCount);
 			Assert.True(GlobalData.IsScriptSkip());
 			Assert.Equal("はじめる", Program.TextOf("StartText"));

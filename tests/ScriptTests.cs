@@ -125,7 +125,7 @@ namespace Escape10A.Tests
 			Assert.Equal(1f, chara.color.a);
 			Assert.Equal("Yu: What? The door just closed!?", line);
 			Assert.True(game.m_scriptBg[1].activeSelf);	// BG node 101
-			Assert.Equal((int)GLOBAL_SE_DEFINE.GLOBAL_SE_DOOR_OPEN_NO, TestHost.Main().GetSeNo());	// function 7: go on
+			Assert.Equal((int)GLOBAL_SE_DEFINE.GLOBAL_SE_DOOR_OPEN_NO, TestHost.MainScene().GetSeNo());	// function 7: go on
 
 			Program.Frames(90);	// function 22 answers "wait" while the mask animates (2 s)
 			Assert.True(game.m_scriptMaskBG.activeSelf && game.m_scriptMask.enabled);
@@ -166,7 +166,7 @@ namespace Escape10A.Tests
 
 			Assert.True(Program.RunUntil(() => GlobalData.IsFlag(F.FLAG_ID_SCRIPT_001), 600));
 			Assert.True(game.m_menu.m_infoBG.activeSelf);
-			Assert.NotEqual((int)GLOBAL_SE_DEFINE.GLOBAL_SE_PAGE_NO, TestHost.Main().GetSeNo());	// no page sound
+			Assert.NotEqual((int)GLOBAL_SE_DEFINE.GLOBAL_SE_PAGE_NO, TestHost.MainScene().GetSeNo());	// no page sound
 		}
 
 		[Fact]

@@ -188,7 +188,7 @@ namespace Escape10A.Tests
 		public void Camera_FitsTheScreenAndTouchesBecomeGamePositions()
 		{
 			TestHost.Boot();
-			Camera camera = TestHost.Main().GetComponent<Camera>();
+			Camera camera = TestHost.MainScene().GetComponent<Camera>();
 			Assert.Equal(960f, camera.orthographicSize);
 
 			// a phone longer than the design: the whole width stays in view
@@ -264,7 +264,7 @@ namespace Escape10A.Tests
 			Assert.False(title.IsSuccessAd());
 
 			// a paid build: no banner, no video
-			TestHost.Main().AdInit(false, "", "", "", "", "", false, false, "", "", "");
+			TestHost.MainScene().AdInit(false, "", "", "", "", "", false, false, "", "", "");
 			title.BannerStart();
 			title.TopBannerStart();
 			title.StartAd();
@@ -318,7 +318,7 @@ namespace Escape10A.Tests
 		public void Sound_BgmFadeStopPauseVolumeAndSeChannels()
 		{
 			TitleScene title = TestHost.ToTitle();
-			MainSceneClass main = TestHost.Main();
+			MainSceneClass main = TestHost.MainScene();
 			AudioSource bgm = main.m_bgmSource;
 			Assert.True(title.IsBGMPlay());
 			Assert.Equal("BGM_TITLE", bgm.clip.name);

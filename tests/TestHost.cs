@@ -53,14 +53,14 @@ namespace Escape10A.Tests
 		{
 			Program.RunUntil(() => Program.CurrentScene() == "GameMainScene");
 			GameMainScene game = GameObject.Find("GameMainScene").GetComponent<GameMainScene>();
-			Program.RunUntil(() => !Main().m_loading.activeSelf);
+			Program.RunUntil(() => !MainScene().m_loading.activeSelf);
 			Program.RunUntil(game.IsBWOIEnd);
 			Program.Frames(1);
 			return game;
 		}
 
 		/// <summary>The resident MainSceneClass.</summary>
-		public static MainSceneClass Main()
+		public static MainSceneClass MainScene()
 		{
 			return GameObject.Find("MainSceneCamera").GetComponent<MainSceneClass>();
 		}
