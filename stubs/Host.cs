@@ -51,7 +51,7 @@ namespace UnityEngine
             s_scenes.Clear(); s_prefabs.Clear();
             s_buildDepth = 0; s_buildScene = null;
             SceneManager.s_loaded.Clear(); SceneManager.s_active = null;
-            FrameCount = 0; Time.deltaTime = 0; Time.time = 0;
+            FrameCount = 0; Time.deltaTime = 0;
             Input.touches = new Touch[0]; Input.mousePosition = default; Input.s_held = Input.s_prev = Input.s_down = false;
             SetScreen(1080, 1920);
             OpenedUrls.Clear();
@@ -88,7 +88,6 @@ namespace UnityEngine
         {
             FrameCount++;
             Time.deltaTime = deltaTime;
-            Time.time += deltaTime;
             Input.s_down = Input.s_held && !Input.s_prev;
             Input.s_prev = Input.s_held;
 
@@ -186,7 +185,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float time { get; internal set; }
     }
 
     public class AsyncOperation
