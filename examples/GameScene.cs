@@ -38,6 +38,12 @@ namespace Escape10A.Example
 			{ 60, 25 }, { 61, 25 }, { 62, 25 }, { 63, 25 }, { 64, 41 }, { 65, 41 }, { 66, 29 }, { 67, 55 }, { 68, 17 },
 		};
 
+		/// <summary>Views that open from the locked drawers after the clear: the second round of a puzzle's class.</summary>
+		public static readonly Dictionary<int, string> SecondRound = new Dictionary<int, string>
+		{
+			{ 66, "BG030" }, { 67, "BG056" }, { 68, "BG019" },
+		};
+
 		/// <summary>Array lengths the rooms' code counts on (code lock slots, drawers, lights).</summary>
 		public static readonly Dictionary<string, object> RoomFields = new Dictionary<string, object>
 		{
@@ -128,7 +134,7 @@ namespace Escape10A.Example
 			}
 		}
 
-		/// <summary>The rooms: view n is "BG00n" with its BG class, or a plain QuizBG when the code has none.</summary>
+		/// <summary>The rooms: view n is "BG00n" with its BG class (SecondRound's for 66..68), or a plain QuizBG when the code has none.</summary>
 		static QuizData BuildQuiz(GameObject root)
 		{
 			GameObject quizObject = Inspector.NewChild(root, "Quiz");
@@ -140,7 +146,7 @@ namespace Escape10A.Example
 				GameObject view = Inspector.NewChild(quizObject, name);
 				view.SetActive(false);
 				view.AddComponent<Animator>();
-				Type type = typeof(QuizBG).Assembly.GetType(name) ?? typeof(QuizBG);
+				Type type = typeof(QuizBG).Assembly.GetType(SecondRound.TryGetValue(no, out string round) ? round : name) ?? typeof(QuizBG);
 				quiz.m_bg[no - 1] = (QuizBG)view.AddComponent(type);
 			}
 
@@ -170,7 +176,7 @@ namespace Escape10A.Example
 					}
 				}
 				Inspector.Fill(bg, RoomFields);
-				if (LockPictures.TryGetValue(bg.name, out int pictures))
+				if (LockPictures.TryGetValue(bg.GetType().Name, out int pictures))
 				{
 					foreach (GameObject slot in (GameObject[])bg.GetType().GetField("m_img").GetValue(bg))
 					{

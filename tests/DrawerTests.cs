@@ -108,6 +108,33 @@ namespace Escape10A.Tests
 		}
 
 		[Fact]
+		public void SecondRoundDrawerGoesToItsPuzzleAndGivesACardAfterIt()
+		{
+			GameMainScene game = TestHost.ToGame(F.FLAG_ID_CLEAR, F.FLAG_ID_SCRIPT_SP_001);
+			game.ChangeBG(17);
+			BG017 chest = View<BG017>(game);
+			chest.OnClick(1);	// the centre drawer: locked
+			Assert.Equal(68, game.m_quiz.GetBgNo());
+
+			BG019 puzzle = View<BG019>(game);
+			foreach (int no in new[] { 0, 0, 0, 1, 1 })	// 3 2 0 0: wrong
+			{
+				puzzle.OnClick(no);
+			}
+			Host.Frames(90);
+			Assert.Equal(68, game.m_quiz.GetBgNo());
+			puzzle.OnClick(2);	// 3 2 1 0
+			Assert.True(Host.RunUntil(() => game.m_quiz.GetBgNo() == 17));
+			Host.Frames(2);
+			Assert.True(chest.m_hikidashi[1].activeSelf && chest.m_hikidashiCard.activeSelf);
+
+			chest.OnClick(1);	// take the card
+			Assert.True(GlobalData.IsFlag(F.FLAG_ID_BG017_CENTER_ITEM2));
+			Assert.Equal("1", game.m_cardNumText.text);
+			Assert.Empty(Items(game));
+		}
+
+		[Fact]
 		public void DrawerWithoutPuzzleStaysShutUntilItsFlag()
 		{
 			GameMainScene game = TestHost.ToGame();
@@ -158,12 +185,13 @@ namespace Escape10A.Tests
 			Assert.Equal(GlobalData.GetSaveBin(), TestHost.ReadFile("save.bin"));
 		}
 
-		[Fact]
-		public void BatteriesGoIntoTheRemoteControl()
+		[Theory]
+		[InlineData(I.ITEM_ID_REMOCON, I.ITEM_ID_DENCHI), InlineData(I.ITEM_ID_DENCHI, I.ITEM_ID_REMOCON)]	// from either side
+		public void BatteriesGoIntoTheRemoteControl(I view, I selected)
 		{
 			GameMainScene game = TestHost.ToGame(F.FLAG_ID_BG025_TOP_ITEM, F.FLAG_ID_BG025_CENTER_ITEM);
-			OpenDetail(game, I.ITEM_ID_REMOCON);
-			game.GetItemListObject((int)I.ITEM_ID_DENCHI).OnClick();
+			OpenDetail(game, view);
+			game.GetItemListObject((int)selected).OnClick();
 			TapDetail(game);
 			Assert.True(GlobalData.IsFlag(F.FLAG_ID_DENCHI_SET));
 			Assert.Equal(new[] { I.ITEM_ID_REMOCON }, Items(game));

@@ -51,10 +51,12 @@ public class ItemDetailObject : MonoBehaviour
 			GlobalData.SetFlag(GlobalData.FLAG_ID.FLAG_ID_DRIVER_GET);
 			m_scene.StartDetailWindow(GameMainScene.ITEM_ID.ITEM_ID_DRIVER);
 		}
-		else if (id == GameMainScene.ITEM_ID.ITEM_ID_REMOCON && select == GameMainScene.ITEM_ID.ITEM_ID_DENCHI)
+		else if ((id == GameMainScene.ITEM_ID.ITEM_ID_REMOCON && select == GameMainScene.ITEM_ID.ITEM_ID_DENCHI) ||
+			(id == GameMainScene.ITEM_ID.ITEM_ID_DENCHI && select == GameMainScene.ITEM_ID.ITEM_ID_REMOCON))
 		{
 			m_scene.UnsetItemList(GameMainScene.ITEM_ID.ITEM_ID_DENCHI);
 			GlobalData.SetFlag(GlobalData.FLAG_ID.FLAG_ID_DENCHI_SET);
+			m_scene.StartDetailWindow(GameMainScene.ITEM_ID.ITEM_ID_REMOCON);
 		}
 		else
 		{
