@@ -118,7 +118,7 @@ namespace Escape10A.Example
 			return scene;
 		}
 
-		/// <summary>The script objects: the window's layout (30 characters a line), the animator layers the script
+		/// <summary>The script objects: the window's layout (30 characters a line, in the 540x960 design), the animator layers the script
 		/// functions read (layer 1: the mask), the choice buttons' animator.</summary>
 		static void BuildScript(GameMainScene scene)
 		{
@@ -127,10 +127,10 @@ namespace Escape10A.Example
 			RenterixText window = scene.m_script.m_windowText;
 			for (int i = 0; i < window.m_mainText.Length; i++)
 			{
-				window.m_mainText[i].fontSize = 32;
-				window.m_mainText[i].GetComponent<RectTransform>().sizeDelta = new Vector2(960, 40);
-				window.m_rubyText[i].fontSize = 16;
-				window.m_rubyText[i].GetComponent<RectTransform>().sizeDelta = new Vector2(960, 20);
+				window.m_mainText[i].fontSize = 16;
+				window.m_mainText[i].GetComponent<RectTransform>().sizeDelta = new Vector2(480, 20);
+				window.m_rubyText[i].fontSize = 8;
+				window.m_rubyText[i].GetComponent<RectTransform>().sizeDelta = new Vector2(480, 10);
 			}
 		}
 
@@ -229,7 +229,7 @@ namespace Escape10A.Example
 				new Dictionary<string, object> { { "m_scene", scene } });
 			scene.m_memo.m_memoBG.SetActive(false);
 			// the pad in the middle of the screen
-			scene.m_memo.m_drawImage.rectTransform.sizeDelta = new Vector2(640, 640);
+			scene.m_memo.m_drawImage.rectTransform.sizeDelta = new Vector2(480, 480);
 		}
 
 		/// <summary>An answer prefab (AnswerSub): a page per step, each with hint 1, hint 2 and answer (a text each).</summary>

@@ -76,8 +76,8 @@ namespace Escape10A.Example
 
 			// resident camera: scenes, sound, ads
 			GameObject camera = new GameObject("MainSceneCamera");
-			// design 1080x1920 in pixels; CameraAwake fits it to the screen (touch positions through RenterixTouch)
-			camera.AddComponent<Camera>().orthographicSize = 960;
+			// design 540x960 in pixels (set by MainSceneClass); CameraAwake fits it to the screen (touch positions through RenterixTouch)
+			camera.AddComponent<Camera>().orthographicSize = 480;
 			camera.AddComponent<CameraAwake>();
 			MainSceneClass main = camera.AddComponent<MainSceneClass>();
 			main.m_bgmClip = new AudioClip[] { Clip("BGM_TITLE", 60f) };

@@ -88,8 +88,8 @@ namespace UnityEngine
         {
             FrameCount++;
             Time.deltaTime = deltaTime;
-            Input.s_down = Input.s_held && !Input.s_prev;
-            Input.s_prev = Input.s_held;
+            Input.s_down = Input.Held && !Input.s_prev;
+            Input.s_prev = Input.Held;
 
             var later = s_later;
             s_later = new List<Action>();

@@ -68,11 +68,14 @@ namespace UnityEngine
     public static class Input
     {
         internal static bool s_held, s_prev, s_down;
+        static Vector3 s_mousePosition;
         public static Touch[] touches { get; internal set; } = new Touch[0];
         public static int touchCount => touches.Length;
         public static Touch GetTouch(int index) => touches[index];
-        public static Vector3 mousePosition { get; internal set; }
-        public static bool GetMouseButton(int button) => button == 0 && s_held;
+        // as Unity does by default, the first touch is also reported as the mouse (position and button 0)
+        public static Vector3 mousePosition { get => touches.Length > 0 ? touches[0].position : s_mousePosition; internal set => s_mousePosition = value; }
+        internal static bool Held => s_held || (touches.Length > 0 && touches[0].phase != TouchPhase.Ended && touches[0].phase != TouchPhase.Canceled);
+        public static bool GetMouseButton(int button) => button == 0 && Held;
         public static bool GetMouseButtonDown(int button) => button == 0 && s_down;
     }
 

@@ -70,17 +70,27 @@ namespace Escape10A.Tests
 			Assert.False(menu.m_infoBG.activeSelf);
 		}
 
-		/// <summary>Drags the mouse over the memo pad: from / to in pad fractions (-0.5..0.5 from its centre).</summary>
-		static void Drag(Memo memo, Vector2 from, Vector2 to)
+		/// <summary>Drags the mouse or a finger over the memo pad: from / to in pad fractions (-0.5..0.5 from its centre),
+		/// on the test screen (1080x1920), twice the design (540x960).</summary>
+		static void Drag(Memo memo, Vector2 from, Vector2 to, bool finger = false)
 		{
 			Vector2 centre = RenterixTouch.ChangeGamePos(memo.m_drawImage.gameObject);
 			Vector2 size = memo.m_drawImage.rectTransform.sizeDelta;
 			for (int i = 0; i <= 4; i++)
 			{
 				Vector2 f = Vector2.Lerp(from, to, i / 4f);
-				Host.SetMouse(new Vector3(centre.x + f.x * size.x, centre.y + f.y * size.y, 0), true);
+				Vector2 pos = new Vector2(centre.x + f.x * size.x, centre.y + f.y * size.y) * 2;
+				if (finger)
+				{
+					Host.SetTouches(new Touch(0, pos, i == 0 ? TouchPhase.Began : TouchPhase.Moved));
+				}
+				else
+				{
+					Host.SetMouse(pos, true);
+				}
 				Host.Frame();
 			}
+			Host.SetTouches();
 			Host.SetMouse(Vector3.zero, false);
 			Host.Frame();
 		}
@@ -88,6 +98,26 @@ namespace Escape10A.Tests
 		static int Pixel(float fx, float fy)
 		{
 			return (int)((fy + 0.5f) * Memo.MEMO_HEIGHT) * Memo.MEMO_WIDTH + (int)((fx + 0.5f) * Memo.MEMO_WIDTH);
+		}
+
+		[Fact]
+		public void MemoFingerStroke_DrawsOnThePadAndIsSaved()
+		{
+			GameMainScene game = TestHost.ToGame();
+			Memo memo = game.m_memo;
+			game.MemoButtonClick();
+			for (int i = 0; i < 9; i++)
+			{
+				memo.OnNextClick();
+			}
+			Assert.Equal("10 / 10", memo.m_pageText.text);
+			Drag(memo, new Vector2(0, -0.25f), new Vector2(0, 0.25f), true);
+			Assert.Equal(Color.black, memo.GetBuffer(9)[Pixel(0, 0)]);
+			Assert.Equal(Color.white, memo.GetBuffer(9)[Pixel(0.25f, 0)]);
+
+			memo.OnCloseClick();
+			Assert.True(Program.RunUntil(() => TestHost.ReadFile("memo9.bin") != null));
+			Assert.Equal(0, TestHost.ReadFile("memo9.bin")[Pixel(0, 0) * 3]);
 		}
 
 		[Fact]

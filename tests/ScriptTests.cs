@@ -93,7 +93,7 @@ namespace Escape10A.Tests
 			Assert.False(window.OnClick());	// a tap shows the window's lines at once
 			Program.Frames(1);
 			Assert.Equal(new[] { first, "ここに漢字がある。", "二つめの段落。" }, System.Array.ConvertAll(main, t => t.text));
-			// ruby centred over 漢字 (characters 3-4 at 32 px, ruby 16 px): six 16 px spaces, then the ruby
+			// ruby centred over 漢字 (characters 3-4 at 16 px, ruby 8 px): six 8 px spaces, then the ruby
 			Assert.Equal("　　　　　　かんじ", window.m_rubyText[1].text);
 			Assert.False(window.IsEnd());
 

@@ -182,44 +182,49 @@ namespace Escape10A.Tests
 			Assert.Equal("num0@0", Shown(number));
 		}
 
-		// ---- CameraAwake and RenterixTouch: the main camera (size 960) of a 1080x1920 design in pixels ----
+		// ---- CameraAwake and RenterixTouch: the main camera (size 480) of the 540x960 design that the boot sets ----
+
+		/// <summary>Boots on a screen of this size: MainSceneClass fits the main camera to it at its start.</summary>
+		static Camera BootOn(int width, int height)
+		{
+			TestHost.Reset();
+			Host.SetScreen(width, height);
+			UnityEngine.SceneManagement.SceneManager.LoadScene("MainScene");
+			Host.Frame();
+			return TestHost.MainScene().GetComponent<Camera>();
+		}
 
 		[Fact]
-		public void Camera_FitsTheScreenAndTouchesBecomeGamePositions()
+		public void Camera_BootFitsTheScreenAndTouchesBecomeGamePositions()
 		{
-			TestHost.Boot();
-			Camera camera = TestHost.MainScene().GetComponent<Camera>();
-			Assert.Equal(960f, camera.orthographicSize);
-
-			// a phone longer than the design: the whole width stays in view
-			Host.SetScreen(1080, 2400);
-			CameraAwake.SetScreenSize(1080, 1920);
-			Assert.Equal(1200f, camera.orthographicSize, 3);
+			// a phone thinner than the design: the camera grows so the whole width stays in view
+			Camera camera = BootOn(720, 1600);
+			Assert.Equal(600f, camera.orthographicSize, 3);
 			// a camera that comes later takes the main camera's size
 			GameObject sub = new GameObject("SubCamera");
 			sub.AddComponent<Camera>();
 			sub.AddComponent<CameraAwake>();
-			Assert.Equal(1200f, sub.GetComponent<Camera>().orthographicSize, 3);
+			Assert.Equal(600f, sub.GetComponent<Camera>().orthographicSize, 3);
 
-			// mouse: pressed this frame, then held; the screen's centre is the design's centre
-			Host.SetMouse(new Vector3(540, 1200, 0), true);
+			// mouse: pressed this frame, then held; the screen's centre is the camera's centre in the design
+			Host.SetMouse(new Vector3(360, 800, 0), true);
 			Host.Frame();
 			Assert.True(RenterixTouch.IsTouch());
 			Host.Frame();
 			Assert.False(RenterixTouch.IsTouch());
 			Assert.True(RenterixTouch.IsTouch(-1));
 			Vector2 pos = RenterixTouch.GetTouchPos(-1);
-			Assert.Equal(new Vector2(540, 1200), pos, new Vector2Near());
-			Assert.Equal(new Vector2(540, 960), RenterixTouch.ChangeScreenPos(pos), new Vector2Near());
+			Assert.Equal(new Vector2(270, 600), pos, new Vector2Near());
 			GameObject centre = new GameObject("Centre");
-			Assert.Equal(new Vector2(540, 960), RenterixTouch.ChangeGamePos(centre), new Vector2Near());
+			Assert.Equal(new Vector2(270, 480), RenterixTouch.ChangeGamePos(centre), new Vector2Near());
+			Assert.Equal(RenterixTouch.ChangeGamePos(centre), RenterixTouch.ChangeScreenPos(pos), new Vector2Near());
 
 			// fingers
 			Host.SetMouse(Vector3.zero, false);
 			Host.SetTouches(new Touch(3, new Vector2(108, 240), TouchPhase.Began), new Touch(5, Vector2.zero, TouchPhase.Ended));
 			Host.Frame();
 			Assert.True(RenterixTouch.IsTouch());
-			Assert.Equal(new Vector2(108, 240), RenterixTouch.GetTouchPos(3), new Vector2Near());
+			Assert.Equal(new Vector2(81, 180), RenterixTouch.GetTouchPos(3), new Vector2Near());
 			Assert.True(RenterixTouch.IsTouch(3));
 			Assert.False(RenterixTouch.IsTouch(5));
 			Assert.False(RenterixTouch.IsTouch(9));
@@ -227,11 +232,10 @@ namespace Escape10A.Tests
 			Assert.False(RenterixTouch.IsTouch());
 
 			// a wider screen keeps the design's height; its centre is still the design's centre
-			Host.SetScreen(1536, 2048);
-			CameraAwake.SetScreenSize(1080, 1920);
-			Assert.Equal(960f, camera.orthographicSize, 3);
+			camera = BootOn(1536, 2048);
+			Assert.Equal(480f, camera.orthographicSize, 3);
 			Host.SetMouse(new Vector3(768, 1024, 0), false);
-			Assert.Equal(new Vector2(540, 960), RenterixTouch.ChangeScreenPos(RenterixTouch.GetTouchPos(-1)), new Vector2Near());
+			Assert.Equal(new Vector2(270, 480), RenterixTouch.ChangeScreenPos(RenterixTouch.GetTouchPos(-1)), new Vector2Near());
 		}
 
 		// ---- ads, own banner, review, sound: through the title (a ParentScene) and the resident MainSceneClass ----

@@ -49,6 +49,8 @@ public class MainSceneClass : MonoBehaviour
 
 	void Start()
 	{
+		//デザインサイズ（カメラとタッチ座標をこれに合わせる）
+		CameraAwake.SetScreenSize(540, 960);
 		m_seNo = new int[m_seSource.Length];
 		for (int i = 0; i < m_seNo.Length; i++)
 		{
