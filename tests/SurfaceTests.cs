@@ -285,13 +285,10 @@ namespace Escape10A.Tests
 			RectTransform panel = GameObject.Find("MyBannerCanvas").GetComponent<MyBanner>().m_panel;
 			Assert.Equal(-430f, panel.localPosition.y);	// at the bottom of a 960 high screen
 			Assert.True(title.IsMyBannerStop());
-			title.MyBannerStart();
-			Assert.True(panel.gameObject.activeSelf);
-			Assert.False(title.IsMyBannerStop());
-			Assert.True(title.IsMyBannerSuccess());
-			title.MyBannerStop();
+			title.MyBannerStart();	// no banner comes
 			Assert.False(panel.gameObject.activeSelf);
 			Assert.True(title.IsMyBannerStop());
+			Assert.False(title.IsMyBannerSuccess());
 
 			// the script asks for a review: "no" closes the window
 			PurposeWindow window = TestHost.Window();

@@ -1,3 +1,5 @@
+// Stand-in for the studio's own banner service (the studio's page of its other apps, which can't be reached here):
+// like the ad SDK stand-ins, every start answers that no banner came (the panel stays hidden, not a success, stopped).
 using UnityEngine;
 
 //////////////////////////////////////////////////
@@ -20,12 +22,12 @@ public class MyBanner : MonoBehaviour
 		m_panel.localPosition = new Vector3(0.0f, (size.y - height) / 2.0f, 0.0f);
 	}
 
-	//表示開始 (id はアプリの ID)
+	//表示開始 (id はアプリの ID) : 自社バナーは来ない
 	public void BannerStart(string id)
 	{
-		m_stop = false;
-		m_success = true;
-		m_panel.gameObject.SetActive(true);
+		m_stop = true;
+		m_success = false;
+		m_panel.gameObject.SetActive(false);
 	}
 
 	public void BannerStop()
