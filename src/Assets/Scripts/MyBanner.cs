@@ -10,9 +10,6 @@ public class MyBanner : MonoBehaviour
 	//バナーのパネル (シーンには非表示で置く)
 	public RectTransform m_panel;
 
-	bool m_stop = true;
-	bool m_success = false;
-
 	//画面サイズに合わせて画面の下に置く
 	public void InitPos(int width, int height)
 	{
@@ -25,25 +22,23 @@ public class MyBanner : MonoBehaviour
 	//表示開始 (id はアプリの ID) : 自社バナーは来ない
 	public void BannerStart(string id)
 	{
-		m_stop = true;
-		m_success = false;
-		m_panel.gameObject.SetActive(false);
+		BannerStop();
 	}
 
 	public void BannerStop()
 	{
-		m_stop = true;
 		m_panel.gameObject.SetActive(false);
 	}
 
+	//バナーは出ないので常に止まっている
 	public bool IsStop()
 	{
-		return m_stop;
+		return true;
 	}
 
 	//表示できたか
 	public bool IsSuccess()
 	{
-		return m_success;
+		return false;
 	}
 }
