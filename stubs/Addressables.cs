@@ -68,6 +68,9 @@ namespace UnityEngine.AddressableAssets
             return h;
         }
 
+        // nothing is cached here: a released asset is left to the garbage collector
+        public static void Release<TObject>(TObject obj) { }
+
         public static bool ReleaseInstance(GameObject instance)
         {
             if (instance == null) return false;

@@ -1,5 +1,5 @@
 // Stand-in for Unity's built-in components and assets: Camera, Animator (no clips: every state lasts
-// Host.AnimatorClipLength seconds), AudioSource/AudioClip (no sound device: a clip "plays" for its length in frame
+// Host.AnimatorClipLength seconds; a trigger starts the state of its own name), AudioSource/AudioClip (no sound device: a clip "plays" for its length in frame
 // time), TextAsset, Sprite, Texture, Texture2D.
 using System.Collections.Generic;
 using System.Text;
@@ -15,23 +15,26 @@ namespace UnityEngine
     {
         public float normalizedTime { get; internal set; }
         public bool loop => false;
+        internal string name;
+        public bool IsName(string stateName) => name == stateName;
     }
 
     public class Animator : Behaviour
     {
         readonly List<float> m_time = new List<float>();
+        string m_state;
         public int layerCount { get; set; } = 1;
 
         // a parameter change starts the state that it leads to (there are no clips: the current state restarts)
         void Restart() { for (int i = 0; i < m_time.Count; i++) m_time[i] = 0; }
-        public void SetTrigger(string name) => Restart();
+        public void SetTrigger(string name) { m_state = name; Restart(); }
         public void SetBool(string name, bool value) => Restart();
         public void SetInteger(string name, int value) => Restart();
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             while (m_time.Count <= layerIndex) m_time.Add(0);
-            return new AnimatorStateInfo { normalizedTime = m_time[layerIndex] };
+            return new AnimatorStateInfo { normalizedTime = m_time[layerIndex], name = m_state };
         }
         internal void Advance(float dt)
         {

@@ -135,6 +135,19 @@ namespace Escape10A.Tests
 		}
 
 		[Fact]
+		public void SecondRoundKitchenShowsOnlyTheDrawerOpenedLast()
+		{
+			GameMainScene game = TestHost.ToGame(F.FLAG_ID_CLEAR, F.FLAG_ID_SCRIPT_SP_001, F.FLAG_ID_BG044_TOP_L_OPEN2, F.FLAG_ID_BG044_BOTTOM_OPEN2);
+			game.ChangeBG(44);
+			BG044 kitchen = View<BG044>(game);
+			kitchen.OnClick(2);	// the lower drawer
+			Assert.True(kitchen.m_hikidashi2.activeSelf);
+			kitchen.OnClick(0);	// then the top left: the lower one shuts
+			Assert.True(kitchen.m_hikidashi[0].activeSelf);
+			Assert.False(kitchen.m_hikidashi2.activeSelf);
+		}
+
+		[Fact]
 		public void DrawerWithoutPuzzleStaysShutUntilItsFlag()
 		{
 			GameMainScene game = TestHost.ToGame();

@@ -97,12 +97,29 @@ namespace Escape10A.Tests
 			Assert.Equal("　　　　　　かんじ", window.m_rubyText[1].text);
 			Assert.False(window.IsEnd());
 
-			Assert.False(window.OnClick());	// the fourth line scrolls the window up
-			Program.Frames(10);
+			Assert.False(window.OnClick());	// the fourth line scrolls the window up and types from its first character
+			Program.Frames(15);
 			Assert.Equal(new[] { "ここに漢字がある。", "二つめの段落。", "四行目。" }, System.Array.ConvertAll(main, t => t.text));
 			Assert.Equal("　　　　　　かんじ", window.m_rubyText[0].text);
 			Assert.True(window.IsEnd());
 			Assert.True(window.OnClick());
+
+			// while typing, open tags are closed innermost first
+			window.SetText("<b><i>赤い</i></b>");
+			Assert.True(Program.RunUntil(() => main[0].text != ""));
+			Assert.Equal("<b><i>赤</i></b>", main[0].text);
+		}
+
+		[Fact]
+		public void FadeOutAfterAFadeOutTakesItsTimeAndEndsCovered()
+		{
+			GameMainScene game = TestHost.ToGame();
+			game.StartBlackOut(0.5f);
+			Assert.True(Program.RunUntil(game.CheckBWOIEnd));
+			game.StartWhiteOut(0.5f);
+			Assert.False(game.CheckBWOIEnd());
+			Assert.True(Program.RunUntil(game.CheckBWOIEnd));
+			Assert.Equal(Color.white, GameObject.Find("BOMat").GetComponent<Image>().color);
 		}
 
 		[Fact]

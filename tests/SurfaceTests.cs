@@ -182,6 +182,15 @@ namespace Escape10A.Tests
 			Assert.Equal("num0@0", Shown(number));
 		}
 
+		[Fact]
+		public void NumberString_ZeroFillsToItsDigitsAndClampsToTheLargest()
+		{
+			Assert.Equal("007", RenterixMain.RenterixNumberString(7, 3, 10));
+			Assert.Equal("999", RenterixMain.RenterixNumberString(1234, 3, 10));
+			Assert.Equal("0000beef", RenterixMain.RenterixNumberString(0xbeef, 8, 16));
+			Assert.Equal("2000000000", RenterixMain.RenterixNumberString(2000000000, 10, 10));
+		}
+
 		// ---- CameraAwake and RenterixTouch: the main camera (size 480) of the 540x960 design that the boot sets ----
 
 		/// <summary>Boots on a screen of this size: MainSceneClass fits the main camera to it at its start.</summary>

@@ -185,10 +185,12 @@ public class RenterixScript : MonoBehaviour
     {
         if (m_conditionDataFile != null)
         {
+            Addressables.Release(m_conditionDataFile);
             m_conditionDataFile = null;
         }
         if (m_scriptDataFile != null)
         {
+            Addressables.Release(m_scriptDataFile);
             m_scriptDataFile = null;
         }
     }
@@ -270,7 +272,7 @@ public class RenterixScript : MonoBehaviour
     {
         if (m_scriptDataFile != null)
         {
-            Destroy(m_scriptDataFile);
+            Addressables.Release(m_scriptDataFile);
             m_scriptDataFile = null;
         }
 

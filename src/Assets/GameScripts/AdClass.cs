@@ -274,6 +274,7 @@ public class AdClass
                 break;
             case 50:
                 //インタースティシャル広告表示(nend)
+                if (m_InterstitialVideoAd == null) { m_interMove = 200; break; } //作れなかったらgoogleへ
                 m_InterstitialVideoAd.Load();
                 m_interMove = 51;
                 break;

@@ -23,6 +23,7 @@ public class RenterixJsonFile
       {
         string readStr = op.Result.text;
         m_data = MiniJSON.Json.Deserialize(readStr) as IList;
+        Addressables.Release(op.Result);
       }
       catch(System.Exception)
       {

@@ -96,7 +96,7 @@ public class RenterixMain
   {
     //必要桁数を求める
     string numStr = "";
-    int ketWork = 0;
+    long ketWork = 0;
     for (int cnt = 0; cnt < zero; cnt++)
     {
       numStr += "0";
@@ -104,7 +104,7 @@ public class RenterixMain
     }
     if ( num > ketWork)
     {
-      num = ketWork;
+      num = (int)ketWork;
     }
     numStr += System.Convert.ToString(num, radix);
     return numStr.Substring(numStr.Length - zero, zero);

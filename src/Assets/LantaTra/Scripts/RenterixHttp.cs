@@ -70,7 +70,7 @@ public class RenterixHttp : MonoBehaviour
 	 // HTTP通信をコルーチンで行う
 	 private	IEnumerator SendHttp(DownloadHandlerScript handler = null)
 	 {
-		var request = UnityWebRequest.Post( m_url, m_post );
+		using var request = UnityWebRequest.Post( m_url, m_post );
 		if (handler != null) {
 			request.downloadHandler = handler;
 		}

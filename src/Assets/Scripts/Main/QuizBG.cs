@@ -80,7 +80,7 @@ public class QuizBG : MonoBehaviour
 	public bool IsAnim( int no )
 	{
 		AnimatorStateInfo info = GetComponent<Animator>().GetCurrentAnimatorStateInfo( 0 );
-		return info.normalizedTime < 1.0f;
+		return info.IsName( "Start"+no ) && info.normalizedTime < 1.0f;
 	}
 
 	//================================================================================

@@ -137,7 +137,7 @@ public class BG044 : QuizBG
 					if (no == 0)
 					{   // 上左を開けた
 						m_hikidashiData[2].Reset();
-						m_hikidashi[2].SetActive(false);
+						m_hikidashi2.SetActive(false);
 						error = m_hikidashiData[0].Hikidashi(m_scene, 1, GlobalData.FLAG_ID.FLAG_ID_BG044_TOP_L_ITEM2, GlobalData.FLAG_ID.FLAG_ID_BG044_TOP_L_OPEN2, m_hikidashiCard[0], m_hikidashi[0],
 							GameMainScene.ITEM_ID.ITEM_ID_CARD, GLOBAL_SE_DEFINE.GLOBAL_SE_TANA_OPEN_NO, GLOBAL_SE_DEFINE.GLOBAL_SE_TANA_CLOSE_NO, GameMainScene.ITEM_ID.ITEM_ID_NON, 47);
 					}

@@ -499,7 +499,7 @@ public class GameMainScene : ParentScene
 						}
 					}
 				}
-				if( 10 <= m_memoSaveNo ){
+				if( 9 <= m_memoSaveNo ){
 					m_memo.SetBuffer();
 					m_phase ++;
 				}else{

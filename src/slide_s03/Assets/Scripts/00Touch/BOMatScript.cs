@@ -34,6 +34,7 @@ public class BOMatScript : MonoBehaviour {
         m_timeMax = timer;
         m_timer = 0.0f;
         m_sprite.color = new Color(r,g,b,0.0f);
+        m_alpha = 0.0f;
         m_in = false;
     }
 

@@ -246,7 +246,7 @@ public class RenterixText : MonoBehaviour {
             m_mainText[m_mainText.Length - 1].text = "";
             m_rubyText[m_rubyText.Length - 1].text = "";
             m_timer = 0.0f;
-            m_drawCount = m_mainText.Length - 1;
+            m_drawCount = 0;
             m_writeLine--;
         }else{
             m_timer = 10000.0f;
@@ -347,7 +347,7 @@ public class RenterixText : MonoBehaviour {
             //出力
             if(draw){
                 string text = m_text[m_drawLine].Substring(0, m_drawCount);
-                for(int ii=0;ii<m_richText.Count;ii++){
+                for(int ii=m_richText.Count-1;ii>=0;ii--){
                    text += GetRichEndString(m_richText[ii]);
                 }
                 m_mainText[m_writeLine].text = text;
