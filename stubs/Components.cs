@@ -1,6 +1,6 @@
 // Stand-in for Unity's built-in components and assets: Camera, Animator (no clips: every state lasts
-// Host.AnimatorClipLength seconds; a trigger starts the state of its own name), AudioSource/AudioClip (no sound device: a clip "plays" for its length in frame
-// time), TextAsset, Sprite, Texture, Texture2D.
+// Host.AnimatorClipLength seconds; a trigger starts the state of its own name), AudioSource/AudioClip (no sound
+// device: a clip "plays" for its length in frame time), TextAsset, Sprite, Texture, Texture2D.
 using System.Collections.Generic;
 using System.Text;
 
@@ -25,7 +25,8 @@ namespace UnityEngine
         string m_state;
         public int layerCount { get; set; } = 1;
 
-        // a parameter change starts the state that it leads to (there are no clips: the current state restarts)
+        // a parameter change starts the state that it leads to (there are no clips: a trigger names the state, the
+        // other parameters restart the current one)
         void Restart() { for (int i = 0; i < m_time.Count; i++) m_time[i] = 0; }
         public void SetTrigger(string name) { m_state = name; Restart(); }
         public void SetBool(string name, bool value) => Restart();
