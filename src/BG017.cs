@@ -119,7 +119,7 @@ public class BG017 : QuizBG
                 {
                     return;
                 }
-                if (!m_hikidashiData[1].Hikidashi(m_scene, 2, GlobalData.FLAG_ID.FLAG_ID_BG017_CENTER_ITEM2, GlobalData.FLAG_ID.FLAG_ID_BG017_CENTER_OPEN2, m_hikidashiCard, m_hikidashi[1], GameMainScene.ITEM_ID.ITEM_ID_CARD, GLOBAL_SE_DEFINE.GLOBAL_SE_HIKIDASHI_OPEN_NO, GLOBAL_SE_DEFINE.GLOBAL_SE_HIKIDASHI_CLOSE_NO, (GameMainScene.ITEM_ID)0, 68))
+                if (!m_hikidashiData[1].Hikidashi(m_scene, 2, GlobalData.FLAG_ID.FLAG_ID_BG017_CENTER_ITEM2, GlobalData.FLAG_ID.FLAG_ID_BG017_CENTER_OPEN2, m_hikidashiCard, m_hikidashi[1], GameMainScene.ITEM_ID.ITEM_ID_CARD, GLOBAL_SE_DEFINE.GLOBAL_SE_HIKIDASHI_OPEN_NO, GLOBAL_SE_DEFINE.GLOBAL_SE_HIKIDASHI_CLOSE_NO, GameMainScene.ITEM_ID.ITEM_ID_NON, 68))
                 {
                     return;
                 }

@@ -132,7 +132,7 @@ public class BG025 : QuizBG
                             default:
                                 return;
                         }
-                        hikidashi = m_hikidashiData[i].Hikidashi(m_scene, 1 + i, (GlobalData.FLAG_ID)((int)flag[i] + 1), flag[i], m_hikidashiCard[i], m_hikidashi[i], GameMainScene.ITEM_ID.ITEM_ID_CARD, GLOBAL_SE_DEFINE.GLOBAL_SE_HIKIDASHI_OPEN_NO, GLOBAL_SE_DEFINE.GLOBAL_SE_HIKIDASHI_CLOSE_NO, (GameMainScene.ITEM_ID)0, ETag);
+                        hikidashi = m_hikidashiData[i].Hikidashi(m_scene, 1 + i, (GlobalData.FLAG_ID)((int)flag[i] + 1), flag[i], m_hikidashiCard[i], m_hikidashi[i], GameMainScene.ITEM_ID.ITEM_ID_CARD, GLOBAL_SE_DEFINE.GLOBAL_SE_HIKIDASHI_OPEN_NO, GLOBAL_SE_DEFINE.GLOBAL_SE_HIKIDASHI_CLOSE_NO, GameMainScene.ITEM_ID.ITEM_ID_NON, ETag);
                     }
                     else
                     {

@@ -68,7 +68,7 @@ public class BG029 : QuizBG
     {
         if (GlobalData.IsFlag(GlobalData.FLAG_ID.FLAG_ID_CLEAR))
         {
-            if (!m_hikidashi.Hikidashi(m_scene, 1, GlobalData.FLAG_ID.FLAG_ID_BG029_ITEM2, GlobalData.FLAG_ID.FLAG_ID_BG029_OPEN2, m_item2, m_huta, GameMainScene.ITEM_ID.ITEM_ID_CARD, GLOBAL_SE_DEFINE.GLOBAL_SE_OK_NO, GLOBAL_SE_DEFINE.GLOBAL_SE_OK_NO, (GameMainScene.ITEM_ID)0, 66))
+            if (!m_hikidashi.Hikidashi(m_scene, 1, GlobalData.FLAG_ID.FLAG_ID_BG029_ITEM2, GlobalData.FLAG_ID.FLAG_ID_BG029_OPEN2, m_item2, m_huta, GameMainScene.ITEM_ID.ITEM_ID_CARD, GLOBAL_SE_DEFINE.GLOBAL_SE_OK_NO, GLOBAL_SE_DEFINE.GLOBAL_SE_OK_NO, GameMainScene.ITEM_ID.ITEM_ID_NON, 66))
             {
                 return;
             }

@@ -181,7 +181,6 @@ public class GameMainScene : ParentScene
     /// </summary>
 	public enum ITEM_ID {
 		ITEM_ID_NON = 0,
-		ITEM_ID_NONE = 0,
 		ITEM_ID_KEY1 = 1,
 		ITEM_ID_KEY2,
 		ITEM_ID_KEY3,

@@ -49,7 +49,6 @@ public class RenterixLanguage
 
 
     RENTERIX_LANGUAGE_JA = 0,
-    RENTERIX_LANGUAGE_JAPAN = RENTERIX_LANGUAGE_JA,
     RENTERIX_LANGUAGE_NON = -1,
   };
 

@@ -13,7 +13,7 @@ namespace Escape10A.Tests
 		static T View<T>(GameMainScene game) where T : QuizBG => (T)game.m_quiz.GetBG();
 
 		static I[] Items(GameMainScene game) =>
-			game.m_itemList.m_itemObject.Select(o => (I)o.GetId()).Where(i => i != I.ITEM_ID_NONE).ToArray();
+			game.m_itemList.m_itemObject.Select(o => (I)o.GetId()).Where(i => i != I.ITEM_ID_NON).ToArray();
 
 		/// <summary>Tap a list item twice: select it, then open its detail view (fully in).</summary>
 		static void OpenDetail(GameMainScene game, I item)
@@ -191,7 +191,7 @@ namespace Escape10A.Tests
 			TapDetail(game);
 			Assert.True(GlobalData.IsFlag(F.FLAG_ID_DRIVER_GET));
 			Assert.Equal(new[] { I.ITEM_ID_DENCHI, I.ITEM_ID_DRIVER }, Items(game));
-			Assert.Equal(I.ITEM_ID_NONE, game.GetSelectItem());
+			Assert.Equal(I.ITEM_ID_NON, game.GetSelectItem());
 			Assert.Equal((int)I.ITEM_ID_DRIVER, game.GetDetailWindowItemId());
 			Assert.Equal(Info(9), game.m_infoText.text);
 			Host.Frames(2);

@@ -162,7 +162,7 @@ namespace Escape10A.Tests
 			Assert.True(GlobalData.IsFlag(F.FLAG_ID_BG013_SET_ITEM));
 			Assert.Equal(12, game.m_quiz.GetBgNo());
 			Assert.Null(game.GetItemListObject((int)I.ITEM_ID_KEY2));
-			Assert.Equal(I.ITEM_ID_NONE, game.GetSelectItem());
+			Assert.Equal(I.ITEM_ID_NON, game.GetSelectItem());
 			Assert.False(game.m_clickNgObject.activeSelf);
 			Assert.Equal(GlobalData.GetSaveBin(), TestHost.ReadFile("save.bin"));
 		}

@@ -721,7 +721,7 @@ public class ParentScene : MonoBehaviour
 		{
 			lang = GlobalData.GetLangChange();
 		}
-		if (lang == RenterixLanguage.RENTERIX_LANGUAGE.RENTERIX_LANGUAGE_JAPAN)
+		if (lang == RenterixLanguage.RENTERIX_LANGUAGE.RENTERIX_LANGUAGE_JA)
 		{
 			return data[0];
 		}

@@ -86,7 +86,7 @@ public class BG001 : QuizBG
             clear = false;
 			m_scene.ClearSePlay();
             m_scene.ClickNG(true);
-            StartUseItem(new UseItem("PassStart" , GameMainScene.ITEM_ID.ITEM_ID_NONE , flagId , 0 , m_bg , 0, true));
+            StartUseItem(new UseItem("PassStart" , GameMainScene.ITEM_ID.ITEM_ID_NON , flagId , 0 , m_bg , 0, true));
         }
 	}
 

@@ -52,7 +52,7 @@ public class BG003 : QuizBG
 	{
 		if( GlobalData.IsFlag( GlobalData.FLAG_ID.FLAG_ID_CLEAR ) == true )
 		{
-			if( m_hikidashi.Hikidashi( m_scene , 1 , GlobalData.FLAG_ID.FLAG_ID_BG003_ITEM2 , GlobalData.FLAG_ID.FLAG_ID_BG003_OPEN2 , m_item2 , m_huta , GameMainScene.ITEM_ID.ITEM_ID_CARD , GLOBAL_SE_DEFINE.GLOBAL_SE_OK_NO , GLOBAL_SE_DEFINE.GLOBAL_SE_OK_NO , GameMainScene.ITEM_ID.ITEM_ID_NONE , 4 , null , null ) == false )
+			if( m_hikidashi.Hikidashi( m_scene , 1 , GlobalData.FLAG_ID.FLAG_ID_BG003_ITEM2 , GlobalData.FLAG_ID.FLAG_ID_BG003_OPEN2 , m_item2 , m_huta , GameMainScene.ITEM_ID.ITEM_ID_CARD , GLOBAL_SE_DEFINE.GLOBAL_SE_OK_NO , GLOBAL_SE_DEFINE.GLOBAL_SE_OK_NO , GameMainScene.ITEM_ID.ITEM_ID_NON , 4 , null , null ) == false )
 			{
 				return;
 			}

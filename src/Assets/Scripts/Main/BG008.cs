@@ -30,7 +30,7 @@ public class BG008 : QuizBG
 			if( GlobalData.IsFlag( GlobalData.FLAG_ID.FLAG_ID_BG009_SET_ITEM ) == true )
 			{
 				m_scene.SEPlay(GLOBAL_SE_DEFINE.GLOBAL_SE_DOOR_OPEN_NO);
-				StartUseItem(new UseItem("Start" , GameMainScene.ITEM_ID.ITEM_ID_NONE , GlobalData.FLAG_ID.FLAG_ID_NON , 0 , null , 0.5f, true));
+				StartUseItem(new UseItem("Start" , GameMainScene.ITEM_ID.ITEM_ID_NON , GlobalData.FLAG_ID.FLAG_ID_NON , 0 , null , 0.5f, true));
             }
 		}
 	}

@@ -131,7 +131,7 @@ public class QuizBG : MonoBehaviour
 	/// </summary>
 	void UseItemEnd( UseItem useItem )
 	{
-		if( useItem.m_item != GameMainScene.ITEM_ID.ITEM_ID_NONE ){
+		if( useItem.m_item != GameMainScene.ITEM_ID.ITEM_ID_NON ){
 			m_scene.UnsetItemList( useItem.m_item );
 		}
 		if( useItem.m_flag != GlobalData.FLAG_ID.FLAG_ID_NON ){
