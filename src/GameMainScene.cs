@@ -891,7 +891,7 @@ public class GameMainScene : ParentScene
 	{
 		int[] data = (int[])setData;
 		((AllatroChara)(object)m_chara[ data[0]-1 ]).SetAlpha( data[1]/255.0f, data[2]/1000.0f );
-		return -2;	// 直ぐに処理終了
+		return (int)RenterixScript.RENTERIX_SCRIPT_FUNCTION_RETURN.ADV_FUNCTION_RETURN_CONTINUE;	// 直ぐに処理終了
 	}
 
 	/// <summary>
@@ -903,7 +903,7 @@ public class GameMainScene : ParentScene
 		m_scriptMask.enabled = true;
 		m_scriptMaskBG.SetActive( true );
 		m_script.GetComponent<Animator>().SetTrigger("MatStart");
-		return -2;	// 直ぐに処理終了
+		return (int)RenterixScript.RENTERIX_SCRIPT_FUNCTION_RETURN.ADV_FUNCTION_RETURN_CONTINUE;	// 直ぐに処理終了
 	}
 
 	/// <summary>
@@ -914,9 +914,9 @@ public class GameMainScene : ParentScene
 		// マスクのアニメーションが終了するまで待つ
 		AnimatorStateInfo info = m_script.GetComponent<Animator>().GetCurrentAnimatorStateInfo( 1 );
 		if( 1.0f <= info.normalizedTime ){
-			return -2;
+			return (int)RenterixScript.RENTERIX_SCRIPT_FUNCTION_RETURN.ADV_FUNCTION_RETURN_CONTINUE;
 		}else{
-			return -1;
+			return (int)RenterixScript.RENTERIX_SCRIPT_FUNCTION_RETURN.ADV_FUNCTION_RETURN_STOP;
 		}
 	}
 
@@ -928,7 +928,7 @@ public class GameMainScene : ParentScene
 		// 表示 OFF
 		m_scriptMask.enabled = false;
 		m_scriptMaskBG.SetActive( false );
-		return -2;	// 直ぐに処理終了
+		return (int)RenterixScript.RENTERIX_SCRIPT_FUNCTION_RETURN.ADV_FUNCTION_RETURN_CONTINUE;	// 直ぐに処理終了
 	}
 
 
@@ -940,7 +940,7 @@ public class GameMainScene : ParentScene
 		QuizBG bg = m_quiz.GetBG();
 		int[] data = (int[])setData;
 		bg.StartAnimTrigger( "Start"+data[0] );
-		return -2;	// 直ぐに処理終了
+		return (int)RenterixScript.RENTERIX_SCRIPT_FUNCTION_RETURN.ADV_FUNCTION_RETURN_CONTINUE;	// 直ぐに処理終了
 	}
 
 	/// <summary>
@@ -950,7 +950,7 @@ public class GameMainScene : ParentScene
 	{
 		int[] data = (int[])setData;
 		m_scriptBg[ 1 ].GetComponent<Animator>().SetTrigger( "Start"+data[0] );
-		return -2;	// 直ぐに処理終了
+		return (int)RenterixScript.RENTERIX_SCRIPT_FUNCTION_RETURN.ADV_FUNCTION_RETURN_CONTINUE;	// 直ぐに処理終了
 	}
 
 	/// <summary>
@@ -961,9 +961,9 @@ public class GameMainScene : ParentScene
 		QuizBG bg = m_quiz.GetBG();
 		int[] data = (int[])setData;
 		if( bg.IsAnim( data[ 0 ] ) ){
-			return -1;
+			return (int)RenterixScript.RENTERIX_SCRIPT_FUNCTION_RETURN.ADV_FUNCTION_RETURN_STOP;
 		}else{
-			return -2;
+			return (int)RenterixScript.RENTERIX_SCRIPT_FUNCTION_RETURN.ADV_FUNCTION_RETURN_CONTINUE;
 		}
 	}
 

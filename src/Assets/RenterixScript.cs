@@ -112,13 +112,6 @@ public class RenterixScript : MonoBehaviour
         ADV_FUNC_PLEASE_REVIEW = 10,
     }
 
-    // 関数の戻り値 (0 以上はジャンプ先)
-    public enum ADV_FUNC_RESULT
-    {
-        ADV_FUNC_RESULT_NONE = -1,      // 待つ (次のフレームで再実行)
-        ADV_FUNC_RESULT_END_FUNC = -2,  // 次へ進む
-    }
-
 
     class ADV_DATA_CLASS
     {
@@ -1053,11 +1046,11 @@ public class RenterixScript : MonoBehaviour
                                 }
                                 else
                                 {
-                                    if (func == -1)
+                                    if (func == (int)RENTERIX_SCRIPT_FUNCTION_RETURN.ADV_FUNCTION_RETURN_STOP)
                                     {
                                         return;
                                     }
-                                    else if (func == -2)
+                                    else if (func == (int)RENTERIX_SCRIPT_FUNCTION_RETURN.ADV_FUNCTION_RETURN_CONTINUE)
                                     {
                                         break;
                                     }

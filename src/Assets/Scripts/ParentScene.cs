@@ -641,7 +641,7 @@ public class ParentScene : MonoBehaviour
 		((RenterixScript)scliptData).ChangeCharaOrder(charaNo);
 
 		//終了
-		return (int)RenterixScript.ADV_FUNC_RESULT.ADV_FUNC_RESULT_END_FUNC;
+		return (int)RenterixScript.RENTERIX_SCRIPT_FUNCTION_RETURN.ADV_FUNCTION_RETURN_CONTINUE;
 	}
     //立ち絵アニメ
     public int ScriptCharaAnimFunc(object setData, object scliptData)
@@ -652,7 +652,7 @@ public class ParentScene : MonoBehaviour
 		((RenterixScript)scliptData).GetCharaData(charaNo).SetAnim(anim);
 
 		//終了
-		return (int)RenterixScript.ADV_FUNC_RESULT.ADV_FUNC_RESULT_END_FUNC;
+		return (int)RenterixScript.RENTERIX_SCRIPT_FUNCTION_RETURN.ADV_FUNCTION_RETURN_CONTINUE;
 	}
 
     //アニメチェック
@@ -665,19 +665,19 @@ public class ParentScene : MonoBehaviour
 
 		if (isEnd)
         {
-			return (int)RenterixScript.ADV_FUNC_RESULT.ADV_FUNC_RESULT_NONE;
+			return (int)RenterixScript.RENTERIX_SCRIPT_FUNCTION_RETURN.ADV_FUNCTION_RETURN_STOP;
 		}
 		else
         {
 			//終了
-			return (int)RenterixScript.ADV_FUNC_RESULT.ADV_FUNC_RESULT_END_FUNC;
+			return (int)RenterixScript.RENTERIX_SCRIPT_FUNCTION_RETURN.ADV_FUNCTION_RETURN_CONTINUE;
 		}
 	}
 
 	//シーン切り替え
 	public virtual int ScriptChangeSceneFunc(object setData, object scliptData)
     {
-		return (int)RenterixScript.ADV_FUNC_RESULT.ADV_FUNC_RESULT_END_FUNC;
+		return (int)RenterixScript.RENTERIX_SCRIPT_FUNCTION_RETURN.ADV_FUNCTION_RETURN_CONTINUE;
 	}
 
 	//SE
@@ -696,20 +696,20 @@ public class ParentScene : MonoBehaviour
 			SEPlay((GLOBAL_SE_DEFINE)data[0]);
 		}
 
-		return (int)RenterixScript.ADV_FUNC_RESULT.ADV_FUNC_RESULT_END_FUNC;
+		return (int)RenterixScript.RENTERIX_SCRIPT_FUNCTION_RETURN.ADV_FUNCTION_RETURN_CONTINUE;
 	}
 	//BGM
 	public int ScriptStartBGM(object setData, object scliptData)
 	{
 		int[] data = (int[])setData;
 		BGMFadePlay((BGM_NO)data[0]);
-		return (int)RenterixScript.ADV_FUNC_RESULT.ADV_FUNC_RESULT_END_FUNC;
+		return (int)RenterixScript.RENTERIX_SCRIPT_FUNCTION_RETURN.ADV_FUNCTION_RETURN_CONTINUE;
 	}
 	//BGM
 	public int ScriptStopBGM(object setData, object scliptData)
 	{
 		BGMFadeStop();
-		return (int)RenterixScript.ADV_FUNC_RESULT.ADV_FUNC_RESULT_END_FUNC;
+		return (int)RenterixScript.RENTERIX_SCRIPT_FUNCTION_RETURN.ADV_FUNCTION_RETURN_CONTINUE;
 	}
 
 	//言語
@@ -725,7 +725,7 @@ public class ParentScene : MonoBehaviour
 		{
 			return data[0];
 		}
-		return (int)RenterixScript.ADV_FUNC_RESULT.ADV_FUNC_RESULT_END_FUNC;
+		return (int)RenterixScript.RENTERIX_SCRIPT_FUNCTION_RETURN.ADV_FUNCTION_RETURN_CONTINUE;
 	}
 	//アプリチェック
 	public int ScriptCheckGoogle(object setData, object scliptData)
@@ -735,14 +735,14 @@ public class ParentScene : MonoBehaviour
 		{
 			return data[0];
 		}
-		return (int)RenterixScript.ADV_FUNC_RESULT.ADV_FUNC_RESULT_END_FUNC;
+		return (int)RenterixScript.RENTERIX_SCRIPT_FUNCTION_RETURN.ADV_FUNCTION_RETURN_CONTINUE;
 	}
 
 	public int PleaseReview(object setData, object scliptData)
     {
 		m_reviewCheck = true;
 		StartYNWindow(GlobalData.GetStringData("ST_GAME001"));
-		return (int)RenterixScript.ADV_FUNC_RESULT.ADV_FUNC_RESULT_END_FUNC;
+		return (int)RenterixScript.RENTERIX_SCRIPT_FUNCTION_RETURN.ADV_FUNCTION_RETURN_CONTINUE;
     }
 
 
