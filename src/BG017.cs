@@ -138,25 +138,25 @@ public class BG017 : QuizBG
                             GlobalData.FLAG_ID.FLAG_ID_BG017_BOTTOM_OPEN,
                         };
                         GameMainScene.ITEM_ID item;
-                        int ETag;
+                        int nextBG;
                         switch (no)
                         {
                             case 0:
                                 item = GameMainScene.ITEM_ID.ITEM_ID_SWITCH;
-                                ETag = 20;
+                                nextBG = 20;
                                 break;
                             case 1:
                                 item = GameMainScene.ITEM_ID.ITEM_ID_KEY1;
-                                ETag = 19;
+                                nextBG = 19;
                                 break;
                             case 2:
                                 item = GameMainScene.ITEM_ID.ITEM_ID_DRIVER_MOCHITE;
-                                ETag = 18;
+                                nextBG = 18;
                                 break;
                             default:
                                 return;
                         }
-                        hikidashi = m_hikidashiData[i].Hikidashi(m_scene, 1 + i, (GlobalData.FLAG_ID)((int)flag[i] + 1), flag[i], m_hikidashiItem[i], m_hikidashi[i], item, GLOBAL_SE_DEFINE.GLOBAL_SE_HIKIDASHI_OPEN_NO, GLOBAL_SE_DEFINE.GLOBAL_SE_HIKIDASHI_CLOSE_NO, item, ETag);
+                        hikidashi = m_hikidashiData[i].Hikidashi(m_scene, 1 + i, (GlobalData.FLAG_ID)((int)flag[i] + 1), flag[i], m_hikidashiItem[i], m_hikidashi[i], item, GLOBAL_SE_DEFINE.GLOBAL_SE_HIKIDASHI_OPEN_NO, GLOBAL_SE_DEFINE.GLOBAL_SE_HIKIDASHI_CLOSE_NO, item, nextBG);
                     }
                     else
                     {

@@ -120,19 +120,19 @@ public class BG025 : QuizBG
                             GlobalData.FLAG_ID.FLAG_ID_BG025_TOP_OPEN2,
                             GlobalData.FLAG_ID.FLAG_ID_BG025_CENTER_OPEN2,
                         };
-                        int ETag;
+                        int nextBG;
                         switch (no)
                         {
                             case 0:
-                                ETag = 60;
+                                nextBG = 60;
                                 break;
                             case 1:
-                                ETag = 63;
+                                nextBG = 63;
                                 break;
                             default:
                                 return;
                         }
-                        hikidashi = m_hikidashiData[i].Hikidashi(m_scene, 1 + i, (GlobalData.FLAG_ID)((int)flag[i] + 1), flag[i], m_hikidashiCard[i], m_hikidashi[i], GameMainScene.ITEM_ID.ITEM_ID_CARD, GLOBAL_SE_DEFINE.GLOBAL_SE_HIKIDASHI_OPEN_NO, GLOBAL_SE_DEFINE.GLOBAL_SE_HIKIDASHI_CLOSE_NO, GameMainScene.ITEM_ID.ITEM_ID_NON, ETag);
+                        hikidashi = m_hikidashiData[i].Hikidashi(m_scene, 1 + i, (GlobalData.FLAG_ID)((int)flag[i] + 1), flag[i], m_hikidashiCard[i], m_hikidashi[i], GameMainScene.ITEM_ID.ITEM_ID_CARD, GLOBAL_SE_DEFINE.GLOBAL_SE_HIKIDASHI_OPEN_NO, GLOBAL_SE_DEFINE.GLOBAL_SE_HIKIDASHI_CLOSE_NO, GameMainScene.ITEM_ID.ITEM_ID_NON, nextBG);
                     }
                     else
                     {
@@ -159,25 +159,25 @@ public class BG025 : QuizBG
                             GlobalData.FLAG_ID.FLAG_ID_BG025_BOTTOM_OPEN,
                         };
                         GameMainScene.ITEM_ID item;
-                        int ETag;
+                        int nextBG;
                         switch (no)
                         {
                             case 0:
                                 item = GameMainScene.ITEM_ID.ITEM_ID_REMOCON;
-                                ETag = 60;
+                                nextBG = 60;
                                 break;
                             case 1:
                                 item = GameMainScene.ITEM_ID.ITEM_ID_DENCHI;
-                                ETag = 61;
+                                nextBG = 61;
                                 break;
                             case 2:
                                 item = GameMainScene.ITEM_ID.ITEM_ID_KEY4;
-                                ETag = 62;
+                                nextBG = 62;
                                 break;
                             default:
                                 return;
                         }
-                        hikidashi = m_hikidashiData[i].Hikidashi(m_scene, 1 + i, (GlobalData.FLAG_ID)((int)flag[i] + 1), flag[i], m_hikidashiItem[i], m_hikidashi[i], item, GLOBAL_SE_DEFINE.GLOBAL_SE_HIKIDASHI_OPEN_NO, GLOBAL_SE_DEFINE.GLOBAL_SE_HIKIDASHI_CLOSE_NO, item, ETag);
+                        hikidashi = m_hikidashiData[i].Hikidashi(m_scene, 1 + i, (GlobalData.FLAG_ID)((int)flag[i] + 1), flag[i], m_hikidashiItem[i], m_hikidashi[i], item, GLOBAL_SE_DEFINE.GLOBAL_SE_HIKIDASHI_OPEN_NO, GLOBAL_SE_DEFINE.GLOBAL_SE_HIKIDASHI_CLOSE_NO, item, nextBG);
                     }
                     else
                     {

@@ -890,7 +890,7 @@ public class GameMainScene : ParentScene
 	public int ScriptSetCharaAlpha(object setData, object scliptData)
 	{
 		int[] data = (int[])setData;
-		((AllatroChara)(object)m_chara[ data[0]-1 ]).SetAlpha( data[1]/255.0f, data[2]/1000.0f );
+		((AllatroChara)m_chara[ data[0]-1 ]).SetAlpha( data[1]/255.0f, data[2]/1000.0f );
 		return (int)RenterixScript.RENTERIX_SCRIPT_FUNCTION_RETURN.ADV_FUNCTION_RETURN_CONTINUE;	// 直ぐに処理終了
 	}
 
@@ -1050,7 +1050,7 @@ public class GameMainScene : ParentScene
 	/// <summary>
 	/// ヒント画面呼び出し
 	/// </summary>
-	public new void OnClickHintButton()
+	public void OnClickHintButton()
 	{
 		KetteiSePlay();
 
