@@ -326,7 +326,7 @@ public class GameMainScene : ParentScene
 				}
 				m_file.SaveFileData("memo"+m_memoSaveNo+".bin", buffer );
 				m_memoSaveNo ++;
-				if( 10 <= m_memoSaveNo ){
+				if( Memo.MEMO_PAGE_MAX <= m_memoSaveNo ){
 					m_saveMemoData = false;
 				}
 			}
@@ -498,7 +498,7 @@ public class GameMainScene : ParentScene
 						}
 					}
 				}
-				if( 9 <= m_memoSaveNo ){
+				if( Memo.MEMO_PAGE_MAX - 1 <= m_memoSaveNo ){
 					m_memo.SetBuffer();
 					m_phase ++;
 				}else{

@@ -750,7 +750,7 @@ public class ParentScene : MonoBehaviour
 	public int ScriptSePlay(object setData, object scliptData)
 	{
 		int[] data = (int[])setData;
-		if (data[0] == 1)
+		if (data[0] == RenterixScript.BUTTON_SELECT_SE)
 		{
 			//選択肢SE
 			KetteiSePlay();
@@ -759,7 +759,7 @@ public class ParentScene : MonoBehaviour
 		{
 			return 0;
 		}
-		if ((data[0] == 0) && (data[1] == 0))
+		if ((data[0] == RenterixScript.TEXT_SKIP_SE) && (data[1] == 0))
 		{
 			//IsNext
 			SEPlay(GLOBAL_SE_DEFINE.GLOBAL_SE_PAGE_NO);
