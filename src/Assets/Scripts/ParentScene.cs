@@ -587,11 +587,9 @@ public class ParentScene : MonoBehaviour
 	//スクリプト用条件チェック
 	public bool _CheckScriptCond(RenterixScript.ConditonFuncData setData, object scliptData, bool checkNext = false)
     {
-		RenterixScript.ConditonFuncData data = setData;
-
-		int type = data.f;
-		int other = data.n;
-		int cond = data.c;
+		int type = setData.f;
+		int other = setData.n;
+		int cond = setData.c;
 
 		if (type == 1000)
 		{
